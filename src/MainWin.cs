@@ -317,11 +317,11 @@ namespace Dalnelio.WebFillerLite.UI
                 }
 
 
-                if (width < Settings.Default.DefaultWindowsSize.Width || height < Settings.Default.DefaultWindowsSize.Height)
+                if (width < Properties.Settings.Default.DefaultWindowsSize.Width || height < Properties.Settings.Default.DefaultWindowsSize.Height)
                 {
-                    Size defaultSize = Settings.Default.DefaultWindowsSize;
+                    Size defaultSize = Properties.Settings.Default.DefaultWindowsSize;
                     width = defaultSize.Width;
-                    height = Settings.Default.DefaultWindowsSize.Height;
+                    height = Properties.Settings.Default.DefaultWindowsSize.Height;
                 }
 
                 int xPos = _Application.Settings.GetSetting<int>(Preferences.WindowPositionX);
@@ -336,7 +336,7 @@ namespace Dalnelio.WebFillerLite.UI
                 }
                 else
                 {
-                    this.CenterToScreen();
+                    this.Location = new Point(xPos, yPos);
                 }
             }
             else
@@ -351,8 +351,8 @@ namespace Dalnelio.WebFillerLite.UI
 
             if (this.WindowState != FormWindowState.Maximized)
             {
-                _Application.Settings.SetSetting(Preferences.WindowWidth, this.Width < Settings.Default.DefaultWindowsSize.Width ? Settings.Default.DefaultWindowsSize.Width : this.Width);
-                _Application.Settings.SetSetting(Preferences.WindowHeight, this.Height < Settings.Default.DefaultWindowsSize.Height ? Settings.Default.DefaultWindowsSize.Height : this.Height);
+                _Application.Settings.SetSetting(Preferences.WindowWidth, this.Width < Properties.Settings.Default.DefaultWindowsSize.Width ? Properties.Settings.Default.DefaultWindowsSize.Width : this.Width);
+                _Application.Settings.SetSetting(Preferences.WindowHeight, this.Height < Properties.Settings.Default.DefaultWindowsSize.Height ? Properties.Settings.Default.DefaultWindowsSize.Height : this.Height);
                 _Application.Settings.SetSetting(Preferences.WindowPositionX, this.Location.X);
                 _Application.Settings.SetSetting(Preferences.WindowPositionY, this.Location.Y);
             }
