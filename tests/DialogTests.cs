@@ -38,7 +38,7 @@ namespace Dalnelio.WebFillerLite.Tests
             });
             Run.Click(mainWin, "miAbout");
 
-            Assert.Contains(Application.ProductVersion, text);
+            Assert.Equal("WebFillerLite" + System.Environment.NewLine + "Version 1.0.0", text);
             mainWin.Close();
         }
 
