@@ -158,7 +158,6 @@ namespace Mono.WebKit
         public string Url => m_address.ToString();
         // A cookie set without a path belongs to the page's folder, as in a browser.
         public string Cookie { get => m_cookies.GetCookieHeader(m_address); set => m_cookies.SetCookies(new Uri(m_address, "."), value); }
-        public IElement DocumentElement => Dom.Over<IElement>(new Element(m_page.DocumentNode.SelectSingleNode("html") ?? m_page.DocumentNode));
 
         public IElement GetElementById(string id)
         {
@@ -179,7 +178,6 @@ namespace Mono.WebKit
             m_node = node;
         }
 
-        public string TagName => m_node.Name.ToUpperInvariant();
         public string GetAttribute(string name) => m_node.GetAttributeValue(name, string.Empty);
         public void SetAttribute(string name, string value) => m_node.SetAttributeValue(name, value);
     }
