@@ -139,6 +139,9 @@ namespace Dalnelio.WebFillerLite.UI
 				_Application.Settings.SetSetting(Preferences.Username, _Application.ApplicationArguments.Username);
                 _Application.Settings.SetSetting(Preferences.Password, _Application.ApplicationArguments.Password);
                 _Application.Settings.Save();                
+                // stored once, so credentials typed after a failed login are not replaced by them
+                _Application.ApplicationArguments.Username = null;
+                _Application.ApplicationArguments.Password = null;
             }
 
             if ( storedCredentials  || arguedCredentials)
@@ -184,7 +187,7 @@ namespace Dalnelio.WebFillerLite.UI
 
             if (String.IsNullOrEmpty(m_request.EntryPoint) && !String.IsNullOrEmpty(m_request.ClientReference))
             {
-                m_request.EntryPoint = String.Format("SecurePages/MyOrders.aspx?clientRef={0}",m_request.ClientReference);
+                m_request.EntryPoint = String.Format("SecurePages/MyOrders.aspx?clientRef={0}",HttpUtility.UrlEncode(m_request.ClientReference));
             }
             string entryPoint = String.IsNullOrEmpty(m_request.EntryPoint) ? "" : m_request.EntryPoint;
             entryPoint = HttpUtility.UrlEncode(entryPoint);
@@ -212,7 +215,7 @@ namespace Dalnelio.WebFillerLite.UI
                     SetCookieValue(b, "Purchasers", m_request.PropertyDetails[0].Purchasers == null ? "0" : m_request.PropertyDetails[0].Purchasers.Count.ToString());
                     SetCookieValue(b, "Proprietors", m_request.PropertyDetails[0].Proprietors == null ? "0" : m_request.PropertyDetails[0].Proprietors.Count.ToString());
                 }
-                if (m_request.PropertyDetails != null)
+                if (m_request.Individuals != null)
                 {
                     SetCookieValue(b, "Individuals", m_request.Individuals == null ? "0" : m_request.Individuals.Count.ToString());
                 }

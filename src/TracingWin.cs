@@ -11,13 +11,14 @@ namespace Dalnelio.WebFillerLite.UI
     {
         private IContainer components;
         private RichTextBox txtTrace;
+        private OnlineServicesTraceListener listener;
 
         private delegate void AppendTextDelegate(string text);
 
         public TracingWin()
         {
             InitializeComponent();
-            OnlineServicesTraceListener listener = new OnlineServicesTraceListener("tracer");
+            listener = new OnlineServicesTraceListener("tracer");
             listener.OnTraceEvent += new OnlineServicesTraceListener.TraceEventDelegate(listener_OnTraceEvent);
             // Clearing the listeners removes every earlier one, including the default, so trace
             // output goes only to this window from now on.
@@ -28,8 +29,15 @@ namespace Dalnelio.WebFillerLite.UI
         private void listener_OnTraceEvent(TraceArgs args)
         {
             // Trace events can arrive on any thread; Invoke runs the append on the UI thread and
-            // blocks the caller until it finishes.
-            txtTrace.Invoke(new AppendTextDelegate(AppendText), new object[] { args.Message });
+            // blocks the caller until it finishes. Before the handle exists there is nothing to invoke on.
+            if (txtTrace.InvokeRequired)
+            {
+                txtTrace.Invoke(new AppendTextDelegate(AppendText), new object[] { args.Message });
+            }
+            else
+            {
+                AppendText(args.Message);
+            }
         }
 
         private void AppendText(string text)
@@ -45,6 +53,10 @@ namespace Dalnelio.WebFillerLite.UI
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                Trace.Listeners.Remove(listener);
             }
             base.Dispose(disposing);
         }

@@ -70,6 +70,11 @@ namespace Dalnelio.WebFillerLite.Tests
 
             Assert.Equal("argued", Run.Field<ToolStripStatusLabel>(mainWin, "lblUser").Text);
             Assert.Equal("given", new Configuration.Properties(true).GetSetting<string>("Password"));
+
+            // After a failed login the typed credentials are the ones used.
+            Run.WhenShown<Credentials>(credentials => Run.Answer(credentials, "typed", "word"));
+            _Application.LoginFail(mainWin, System.EventArgs.Empty);
+            Assert.Equal("typed", Run.Field<ToolStripStatusLabel>(mainWin, "lblUser").Text);
             mainWin.Close();
         }
 
@@ -118,6 +123,10 @@ namespace Dalnelio.WebFillerLite.Tests
             TracingWin tracingWin = (TracingWin)mainWin.OwnedForms[0];
             Assert.Contains("Loading request", Run.Find(tracingWin, "txtTrace").Text);
             Assert.Contains("Navigating to", Run.Find(tracingWin, "txtTrace").Text);
+
+            // Logging in again traces after the trace window is closed.
+            tracingWin.Close();
+            _Application.LoggedIn(mainWin, System.EventArgs.Empty);
             mainWin.Close();
         }
     }
