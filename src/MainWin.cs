@@ -191,16 +191,16 @@ namespace Dalnelio.WebFillerLite.UI
             }
             string entryPoint = String.IsNullOrEmpty(m_request.EntryPoint) ? "" : m_request.EntryPoint;
             entryPoint = HttpUtility.UrlEncode(entryPoint);
-            string loginUrl =
+            string loginUrlFormat =
                 formUrl +
                 "/Login.ashx?Username={0}&Password={1}&EntryPoint={2}&RetailerReference={3}";
-            string uc = String.Format(loginUrl, HttpUtility.UrlEncode(_Application.Settings.GetSetting<string>(Preferences.Username)), HttpUtility.UrlEncode(_Application.Settings.GetSetting<string>(Preferences.Password)), entryPoint, string.IsNullOrEmpty(m_request.RetailerReference)?"":HttpUtility.UrlEncode(m_request.RetailerReference));
+            string loginUrl = String.Format(loginUrlFormat, HttpUtility.UrlEncode(_Application.Settings.GetSetting<string>(Preferences.Username)), HttpUtility.UrlEncode(_Application.Settings.GetSetting<string>(Preferences.Password)), entryPoint, string.IsNullOrEmpty(m_request.RetailerReference)?"":HttpUtility.UrlEncode(m_request.RetailerReference));
 
             browser.HostUrl = formUrl;
 
 
             SetCookies(browser);
-            browser.Navigate(uc);
+            browser.Navigate(loginUrl);
         }
 
         private void SetCookies(Browser b)
