@@ -322,15 +322,14 @@ namespace Dalnelio.WebFillerLite.UI
 
                 if (width < Properties.Settings.Default.DefaultWindowsSize.Width || height < Properties.Settings.Default.DefaultWindowsSize.Height)
                 {
-                    Size defaultSize = Properties.Settings.Default.DefaultWindowsSize;
-                    width = defaultSize.Width;
+                    width = Properties.Settings.Default.DefaultWindowsSize.Width;
                     height = Properties.Settings.Default.DefaultWindowsSize.Height;
                 }
 
                 int xPos = _Application.Settings.GetSetting<int>(Preferences.WindowPositionX);
                 int yPos = _Application.Settings.GetSetting<int>(Preferences.WindowPositionY);
 
-                this.Size = new Size(new Point(width, height));
+                this.Size = new Size(width, height);
 
                 if (xPos == 0 && yPos == 0)
                 {
@@ -381,8 +380,7 @@ namespace Dalnelio.WebFillerLite.UI
             int positionWidth = 0;
             int positionHeight = 0;
 
-            Size size = this.Size;
-            positionWidth = (size.Width - windowSize.Width) / 2;
+            positionWidth = (this.Size.Width - windowSize.Width) / 2;
             positionHeight = (this.Size.Height - windowSize.Height) / 2;
 
             return new Point(positionWidth + this.Location.X, positionHeight + this.Location.Y);
