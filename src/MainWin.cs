@@ -71,7 +71,7 @@ namespace Dalnelio.WebFillerLite.UI
 
             if (args != null && !Parser.ParseArgumentsWithUsage(args, _Application.ApplicationArguments))
             {
-                Contract.Error error = new Error();
+                Error error = new Error();
                 error.Description = "Invalid command-line arguments";
 
                 DisplayFatalError(error);
@@ -110,7 +110,7 @@ namespace Dalnelio.WebFillerLite.UI
             }
             catch (FileNotFoundException ex)
             {
-                Contract.Error error = new Error();
+                Error error = new Error();
                 error.Description = "The request file path is invalid";
                 error.Detail = ex.ToString();
 
@@ -118,7 +118,7 @@ namespace Dalnelio.WebFillerLite.UI
             }
             catch (Exception ex)
             {
-                Contract.Error error = new Error();
+                Error error = new Error();
                 error.Description = "Invalid request XML";
                 error.Detail = string.Format("Path: {0}\r\n\r\n{1}", _Application.ApplicationArguments.RequestPath, ex);
 
