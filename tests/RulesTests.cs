@@ -10,8 +10,7 @@ using Xunit;
 namespace Dalnelio.WebFillerLite.Tests
 {
     /// <summary>
-    /// The rules under the jobs: the argument parser, the settings store, the trace listener and
-    /// the browser's progress.
+    /// The argument parser, the settings store, the trace listener and the browser's progress.
     /// </summary>
     public class RulesTests
     {

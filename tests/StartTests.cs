@@ -7,8 +7,8 @@ using Xunit;
 namespace Dalnelio.WebFillerLite.Tests
 {
     /// <summary>
-    /// The jobs of the program's start: arguments, the request file, credentials, window settings
-    /// and debugging.
+    /// The program's start: arguments, the request file, credentials, window settings and
+    /// debugging.
     /// </summary>
     public class StartTests
     {

@@ -45,7 +45,8 @@ namespace Dalnelio.WebFillerLite.Tests
     }
 
     /// <summary>
-    /// The web jobs, on the browser-engine and site stand-ins.
+    /// Logging in, filling the page and writing its reference back, on the browser-engine and site
+    /// stand-ins.
     /// </summary>
     public class WebTests : IClassFixture<Site>, IDisposable
     {
